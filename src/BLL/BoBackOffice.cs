@@ -1,0 +1,9 @@
+namespace IXTEREN.Contabil.BLL
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class BoBackOffice
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using System.Runtime.CompilerServices;
+
+namespace IXTEREN.Contabil.DAL
+{
+    internal class Ambiente
+    {
+        /// <summary>
+        /// Default connection name used when no other is given.
+        /// </summary>
+        public const string SISTEMA_BPO = "BPOCONTABIL";
+    }
+}
