@@ -1,6 +1,6 @@
 using IXTEREN.Contabil.DAL;
 using IXTEREN.Contabil.DML;
-using IXTEREN.Contabil.DML.TiposRegulatorios;
+using static IXTEREN.Contabil.DML.TiposRegulatorios;
 using IXTEREN.Util.Tipos;
 using System.Collections.Generic;
 

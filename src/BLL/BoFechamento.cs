@@ -1,7 +1,6 @@
-using IXTEREN.Administrativo.DML;
 using IXTEREN.Contabil.DAL;
 using IXTEREN.Contabil.DML;
-using IXTEREN.Contabil.DML.TiposRegulatorios;
+using static IXTEREN.Contabil.DML.TiposRegulatorios;
 using IXTEREN.Util.Tipos;
 using System;
 using System.Collections.Generic;
@@ -10,7 +9,7 @@ using System.Text;
 
 namespace IXTEREN.Contabil.BLL
 {
-    public class BoFechamento
+    public class BoFechamento : BaseBo
     {
         /// <summary>
         /// Checks the date, runs checks on the closing, then processes each day from the last
@@ -105,6 +104,17 @@ namespace IXTEREN.Contabil.BLL
             boRegulatorios.EfetuarCarga3044(pDataReferencia, dataRetroativa);
 
             return true;
+        }
+
+        /// <summary>
+        /// Posts the pending entries up to the date into the ledger, inside DSPTransacional's
+        /// transaction when a routine hands one in.
+        /// </summary>
+        public void ContabilizarLancamentosAProcessar(DateTime pDataReferencia)
+        {
+            DispatcherFechamento dspFechamento = new DispatcherFechamento();
+            DSPTransacional?.AddDispatcher(dspFechamento);
+            dspFechamento.ContabilizarLancamentosAProcessar(pDataReferencia);
         }
 
         public bool EfetuarAbertura(DateTime pDataReferencia) => new DispatcherFechamento().EfetuarAberturaContabil(pDataReferencia);

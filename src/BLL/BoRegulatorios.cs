@@ -9,7 +9,8 @@ using IXTEREN.Util.Tipos;
 using IXTEREN.Back.BLL;
 using IXTEREN.Back.DML;
 using System.Linq;
-using IXTEREN.Contabil.DML.TiposRegulatorios;
+using static IXTEREN.Contabil.DML.TiposRegulatorios;
+using CadastroPositivo = IXTEREN.Contabil.DML.CadastroPositivo;
 
 namespace IXTEREN.Contabil.BLL
 {

@@ -41,7 +41,7 @@ namespace IXTEREN.Contabil.BLL
                 ProcessarApropriacaoResultado(dltLancamentos, boEventos,
                     configContabil, pDataFechamento);
 
-                BoFechamento boFechamento = new BoFechamento();
+                BoFechamento boFechamento = new BoFechamento { DSPTransacional = dispatcherJD };
                 // Runs last, so the entries booked above for this date are already included when
                 // pending entries are posted.
                 boFechamento.ContabilizarLancamentosAProcessar(pDataFechamento);

@@ -5,7 +5,7 @@ namespace IXTEREN.Contabil.DAL
     /// <summary>
     /// Summary description for BaseBo.
     /// </summary>
-    internal class BaseBo
+    public class BaseBo
     {
         /// <summary>
         /// Holds an installation code and a transactional dispatcher for business objects; both are
@@ -23,7 +23,7 @@ namespace IXTEREN.Contabil.DAL
             set { codInstalacao = value; }
         }
 
-        public DispatcherTransacionalJD DSPTransacional
+        internal DispatcherTransacionalJD DSPTransacional
         {
             get { return dspTransacional; }
             set { dspTransacional = value; }

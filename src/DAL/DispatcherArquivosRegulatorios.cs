@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 
 using IXTEREN.Contabil.DML;
-using IXTEREN.Contabil.DML.TiposRegulatorios;
+using static IXTEREN.Contabil.DML.TiposRegulatorios;
 using IXTEREN.Util.Tipos;
 
 namespace IXTEREN.Contabil.DAL

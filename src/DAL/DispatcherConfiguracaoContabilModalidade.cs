@@ -9,7 +9,7 @@ namespace IXTEREN.Contabil.DAL
 	/// <summary>
 	/// Reads and saves the accounting configuration of loan products through stored procedures.
 	/// </summary>
-	public class DispatcherConfiguracaoContabilModalidade : DispatcherBaseJD
+	internal class DispatcherConfiguracaoContabilModalidade : DispatcherBaseJD
 	{
 		private static readonly NLog.Logger _logger = NLog.LogManager.GetCurrentClassLogger();
 
@@ -49,10 +49,10 @@ namespace IXTEREN.Contabil.DAL
 			if( ds == null || ds.Tables.Count < 1 )
 				throw new Exception( "Os tipos de contas de lançamento não foram encontrados" );
 
-			// Every enum value except NaoSelecionado must exist in the table and vice versa; a
+			// Every enum value except NaoDefinido must exist in the table and vice versa; a
 			// missing or extra ID fails the whole query.
 			var tiposValidos = new HashSet<int>( (from int id in Enum.GetValues( typeof( DML.TipoContaLancamento ) )
-												  where id != (int) DML.TipoContaLancamento.NaoSelecionado
+												  where id != (int) DML.TipoContaLancamento.NaoDefinido
 												  select id).ToList() );
 			var tiposTabela = new HashSet<int>();
 			// Duplicate IDs in the table collapse here, so they pass the check but still produce
@@ -153,7 +153,7 @@ namespace IXTEREN.Contabil.DAL
 		}
 
 		/// <summary>
-		/// Returns every event type except NaoSelecionado, sorted by enum value; events without
+		/// Returns every event type except NaoDefinido, sorted by enum value; events without
 		/// configuration map to null.
 		/// </summary>
 		public IDictionary<DML.TipoEventoContabil, DML.HistoricoContabil> ConsultarHistoricosPorEventoModalidade( int pCodigoModalidade )
@@ -175,7 +175,7 @@ namespace IXTEREN.Contabil.DAL
 			//Adicionar os tipos de eventos não-configurados com "null" para que possam ser informados depois
 			foreach( DML.TipoEventoContabil valor in Enum.GetValues( typeof( DML.TipoEventoContabil ) ) )
 			{
-				if( valor == DML.TipoEventoContabil.NaoSelecionado ) continue;
+				if( valor == DML.TipoEventoContabil.NaoDefinido ) continue;
 				if( result.ContainsKey( valor ) ) continue;
 
 				result.Add( valor, null );

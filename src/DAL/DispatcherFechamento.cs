@@ -23,6 +23,7 @@ namespace IXTEREN.Contabil.DAL
         private const string PROC_CONTABIL_CONSULTAR_CARGA_AUTBANK = "JD_SP_CONTABIL_CONSULTAR_CARGA_AUTBANK";
         private const string PROC_CONTABIL_CARGA_EXTRATO_CONTABIL = "JD_SP_CONTABIL_CARGA_EXTRATO_CONTABIL_V8";
         private const string PROC_CONTABIL_CRITICAS_FECHAMENTO_CONTABIL = "JD_SP_CONTABIL_CRITICAS_FECH_CONT";
+        private const string PROC_CONTABIL_CONTABILIZAR_LANCAMENTOS = "JD_SP_CONTABIL_CONTABILIZAR_LANCAMENTOS_A_PROCESSAR";
 
         #endregion
 
@@ -163,6 +164,16 @@ namespace IXTEREN.Contabil.DAL
             // The rows keep the order in which the procedure returned them.
             return autbankPadraoLista;
 
+        }
+
+        /// <summary>
+        /// Posts the pending ('P') entries dated up to the reference date into the ledger.
+        /// </summary>
+        public void ContabilizarLancamentosAProcessar(DateTime pDataReferencia)
+        {
+            Object[] parametros = { pDataReferencia };
+
+            AcessoTabelasJD.ExecutarRequisicao(PROC_CONTABIL_CONTABILIZAR_LANCAMENTOS, ref parametros);
         }
 
         /// <summary>

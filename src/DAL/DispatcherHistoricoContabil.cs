@@ -7,7 +7,7 @@ namespace IXTEREN.Contabil.DAL
 	/// <summary>
 	/// Reads the catalogue of ledger histories.
 	/// </summary>
-	public class DispatcherHistoricoContabil : DispatcherBaseJD
+	internal class DispatcherHistoricoContabil : DispatcherBaseJD
 	{
 		private static readonly string PROC_HISTORICO_CONTABIL_CONSULTAR = "JD_SP_HISTORICO_CONTABIL_CONSULTAR_V1";
 

@@ -8,7 +8,7 @@ namespace IXTEREN.Contabil.DAL
 	/// <summary>
 	/// Queues journal entries and lists daily balance changes of operations.
 	/// </summary>
-	public class DispatcherLancamento : DispatcherBaseJD
+	internal class DispatcherLancamento : DispatcherBaseJD
 	{
 		private static readonly string PROC_LANCAMENTO_A_PROCESSAR_INCLUIR = "JD_SP_LANCAMENTO_A_PROCESSAR_INCLUIR_V1";
 

@@ -5,14 +5,13 @@ using System.Linq;
 using System.Globalization;
 using IXTEREN.Util.Tipos;
 
-using IXTEREN.Dados.Tipos;
 using IXTEREN.Util.DAL;
 using IXTEREN.Util;
 using IXTEREN.Back.DML.Modalidade;
-using IXTEREN.Contabil.DML.Remessa3050;
-using IXTEREN.Contabil.DML.TiposRegulatorios;
-using IXTEREN.Contabil.DML.CadastroPositivo.ACPO107;
-using IXTEREN.Contabil.DML.Remessa3040;
+using static IXTEREN.Contabil.DML.Remessa3050;
+using static IXTEREN.Contabil.DML.TiposRegulatorios;
+using static IXTEREN.Contabil.DML.CadastroPositivo.ACPO107;
+using static IXTEREN.Contabil.DML.Remessa3040;
 using IXTEREN.Contabil.DML.CadastroPositivo;
 using IXTEREN.Contabil.DML;
 using Cli = IXTEREN.Contabil.DML.Remessa3040.Cli;
@@ -468,13 +467,11 @@ namespace IXTEREN.Contabil.DAL {
                         QtdOp = opGroup
                             .Select(og => og.o.Contrt)
                             .Distinct()
-                            .Count()
-                            .ToString(),
+                            .Count(),
                         QtdCli = opGroup
                             .Select(og => og.c.Cd)
                             .Distinct()
-                            .Count()
-                            .ToString(),
+                            .Count(),
                         Venc = opGroup
                             .Select(og => og.o)
                             .Aggregate(new VencAgreg(), (acc, op) => acc.Accumulate(op))

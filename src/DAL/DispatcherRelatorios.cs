@@ -2,7 +2,6 @@ using System;
 using System.Data;
 
 using IXTEREN.Dados;
-using IXTEREN.Administrativo.DML;
 using IXTEREN.Contabil.DML;
 
 namespace IXTEREN.Contabil.DAL

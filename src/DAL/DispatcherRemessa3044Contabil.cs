@@ -1,7 +1,5 @@
 using System;
 using IXTEREN.Dados;
-using IXTEREN.Dados.Sql;
-using IXTEREN.BoletoOnline.DML;
 using System.Collections.Generic;
 using IXTEREN.Contabil.DML;
 using System.Data;

@@ -1,10 +1,5 @@
 using IXTEREN.Util;
-using IXTEREN.Clientes.DML;
 using IXTEREN.Dados;
-using IXTEREN.Dados.DB2;
-using IXTEREN.Conta.DML;
-using IXTEREN.Administrativo.DML;
-using IXTEREN.Dados.Sql;
 
 namespace IXTEREN.Contabil.DAL
 {

@@ -14,7 +14,9 @@ namespace IXTEREN.Contabil.DML.CadastroPositivo
             [DefaultValue("C")]
             Completo = 0,
             [DefaultValue("I")]
-            Incremental = 1
+            Incremental = 1,
+            [DefaultValue("R")]
+            Resumido = 2
         }
 
         /// <summary>
