@@ -27,14 +27,14 @@ namespace IXTEREN.Contabil.BLL
             DispatcherRegulatorios dsp = new DispatcherRegulatorios();
             if (dsp.EfetuarCarga3040_Cliente(pDataReferencia, pNumeroProcesso))
             {
-                dsp.EfetuarCarga3040_Operacao(pDataReferencia, pNumeroProcesso);
+                return dsp.EfetuarCarga3040_Operacao(pDataReferencia, pNumeroProcesso);
             }
 
             return false;
         }
 
         /// <summary>
-        /// Always returns false whatever the copy does.
+        /// True once the copy has run; a failed copy throws.
         /// </summary>
         public bool EfetuarCarga3044(DateTime pDtSaldo, DateTime pDtIni)
         {
@@ -42,7 +42,7 @@ namespace IXTEREN.Contabil.BLL
 
             boRemessa.CopiarEventosParaBaseContabil(pDtSaldo, pDtIni);
 
-            return false;
+            return true;
         }
 
         /// <summary>
@@ -239,9 +239,8 @@ namespace IXTEREN.Contabil.BLL
                 }
             };
 
-            // Always asks for the Complete format, whatever pFormatoRemessa says; that value only
-            // fills FormatoRemessa.
-            cadastroPositivo.HistoricoCreditoConsumidores.EnvioHistoricoCredito.Clientes = dspRegulatorios.ConsultarHistoricoCreditoCliente(pDataReferencia, parametro, CadastroPositivo.RemessaCadastroPositivo.Formato.Completo);
+            // Asks for the history in the format requested, the same one that fills FormatoRemessa.
+            cadastroPositivo.HistoricoCreditoConsumidores.EnvioHistoricoCredito.Clientes = dspRegulatorios.ConsultarHistoricoCreditoCliente(pDataReferencia, parametro, pFormatoRemessa);
 
             return cadastroPositivo;
         }

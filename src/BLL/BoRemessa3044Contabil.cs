@@ -36,6 +36,7 @@ namespace IXTEREN.Contabil.BLL
                         // balance update and the stored date are committed together or not at all.
                         dispatcher.BeginTrans(); // transação
                         DispatcherRemessa3044Contabil dispRemessaCt = new DispatcherRemessa3044Contabil();
+                        dispatcher.AddDispatcher(dispRemessaCt);
 
                         dispRemessaCt.CopiarEventos(irEventosBack); // importar os eventos
                         dispRemessaCt.AtualizarSaldosEventos(pDtSaldo, pDtIni); // atualizar os saldos dos eventos
@@ -157,12 +158,11 @@ namespace IXTEREN.Contabil.BLL
                             {
                                 Remessa3044Cessao filho = new Remessa3044Cessao();
                                 filho.Acao = Convert.ToInt32(ir["INACAO"]);
-                                // The transfer and acquisition objects built here are never
-                                // attached to the operation, so these event types do not reach the
-                                // file.
                                 filho.Valor = 0m; // sem campo valor na base
                                 filho.Data = Convert.ToDateTime(ir["INDTEVENTO"]);
                                 filho.CdCessionario = string.Empty; // sem campo na base
+
+                                operacaoAtual.Cessoes.Add(filho);
                             }
                             else if (tpEvento == Convert.ToInt32(TipoEventoRemessa3044.AquisicaoComAssuncaoDeRisco))
                             {
@@ -171,6 +171,8 @@ namespace IXTEREN.Contabil.BLL
                                 filho.Valor = 0m; // sem campo valor na base
                                 filho.Data = Convert.ToDateTime(ir["INDTEVENTO"]);
                                 filho.CdCedente = string.Empty; // sem campo na base
+
+                                operacaoAtual.Aquisicoes.Add(filho);
                             }
                         }
                         while (ir.Read());

@@ -270,6 +270,7 @@ namespace IXTEREN.Contabil.DAL {
                     DtContr = Convert.ToDateTime(dr["INDTCONTR"]).ToString("yyyy-MM-dd"),
                     VlrContr = Convert.ToDouble(dr["INVLRCONTR"]).ToString("F2").Replace(',', '.'),
                     NatuOp = dr["INNATUOP"].ToString(),
+                    ClassOp = dr["INCLASSOP"].ToString(),
                     DtVencOp = Convert.ToDateTime(dr["INDTVENCOP"]).ToString("yyyy-MM-dd"),
                     ProvConsttd = Convert.ToDouble(dr["INPROVCONSTTD"]).ToString("F2").Replace(',', '.'),
                     DiasAtrasoNum = Convert.ToInt32(dr["INDIAATRASO"]),
