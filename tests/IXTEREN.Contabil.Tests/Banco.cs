@@ -47,6 +47,27 @@ namespace IXTEREN.Contabil.Tests
             Executar("UPDATE PARAMETROS_CONTABIL SET PCDTFCHCNT = ?", pDataFechamento);
         }
 
+        protected static void IncluirConta(int pId, string pCodigo, string pNatureza = "D", string pCosif = "S")
+            => Executar("INSERT INTO PLANO_CONTAS VALUES (?, ?, ?, ?, 'A', '1', ?)", pId, pCodigo, "Conta " + pCodigo, pNatureza, pCosif);
+
+        protected static void IncluirHistorico(int pId) => Executar("INSERT INTO HISTORICO_CONTABIL VALUES (?, ?, ?)", pId, "H" + pId, "Histórico " + pId);
+
+        /// <summary>
+        /// A product whose operations book against its own funds and balance accounts and histories:
+        /// accounts 10m+1 (funds), 10m+2 (balance); histories 10m+1 (entry), 10m+2 (instalment).
+        /// </summary>
+        protected static void ConfigurarModalidade(int pModalidade)
+        {
+            int b = pModalidade * 10;
+            IncluirConta(b + 1, $"1.1.{pModalidade}");
+            IncluirConta(b + 2, $"1.6.{pModalidade}");
+            IncluirHistorico(b + 1);
+            IncluirHistorico(b + 2);
+            Executar("INSERT INTO MODALIDADE VALUES (?, ?, 'O', '0108')", pModalidade, "Produto " + pModalidade);
+            Executar("INSERT INTO MODALIDADE_EVENTO_HISTORICO VALUES (?, 1, ?), (?, 2, ?)", pModalidade, b + 1, pModalidade, b + 2);
+            Executar("INSERT INTO MODALIDADE_CONTA_LANCAMENTO VALUES (?, 1, ?), (?, 2, ?)", pModalidade, b + 1, pModalidade, b + 2);
+        }
+
         /// <summary>
         /// Runs SQL whose values are passed by position as ? parameters.
         /// </summary>
