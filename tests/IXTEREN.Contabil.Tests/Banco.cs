@@ -68,6 +68,19 @@ namespace IXTEREN.Contabil.Tests
             Executar("INSERT INTO MODALIDADE_CONTA_LANCAMENTO VALUES (?, 1, ?), (?, 2, ?)", pModalidade, b + 1, pModalidade, b + 2);
         }
 
+        protected static void IncluirCliente(int pCodigo, string pCpf, decimal pRenda = 5000, string pEmail = null)
+            => Executar("INSERT INTO CLIENTE VALUES (?, ?, ?, 'F', ?, ?)", pCodigo, pCpf, "Cliente " + pCodigo, pEmail, pRenda);
+
+        /// <summary>
+        /// An open operation of 12 instalments, the first a month after the contract, the last a year after.
+        /// </summary>
+        protected static void IncluirOperacao(string pNumero, int pCliente, int pModalidade, DateTime pDataBase, decimal pValor, string pCartao = null)
+            => Executar("INSERT INTO OPERACAO (OPNROPER, OPCODCLI, OPCODMDOP, OPIPOC, OPDTBASE, OPVLRFIN, OPQTDPARC, OPDT1VCTO, OPDTULTVCTO, PRNRCARTAO) VALUES (?, ?, ?, ?, ?, ?, 12, ?, ?, ?)",
+                        pNumero, pCliente, pModalidade, "IPOC-" + pNumero, pDataBase, pValor, pDataBase.AddMonths(1), pDataBase.AddYears(1), pCartao);
+
+        protected static void PagarParcela(string pOperacao, int pParcela, DateTime pData, decimal pValor)
+            => Executar("INSERT INTO PARCELA VALUES (?, ?, ?, ?, ?, ?)", pOperacao, pParcela, pData, pValor, pData, pValor);
+
         /// <summary>
         /// Runs SQL whose values are passed by position as ? parameters.
         /// </summary>
