@@ -68,15 +68,17 @@ namespace IXTEREN.Dados
             stringConexao = pStringConexao;
         }
 
-        private MySqlCommand CriarComando(string pTexto, int pTimeOut)
+        private MySqlConnection Abrir()
         {
             if (conexao == null)
             {
                 conexao = new MySqlConnection(stringConexao);
                 conexao.Open();
             }
-            return new MySqlCommand(pTexto, conexao, transacao) { CommandTimeout = pTimeOut };
+            return conexao;
         }
+
+        private MySqlCommand CriarComando(string pTexto, int pTimeOut) => new MySqlCommand(pTexto, Abrir(), transacao) { CommandTimeout = pTimeOut };
 
         private MySqlCommand CriarChamada(string pProcName, object[] pValores, int pTimeOut)
         {
@@ -169,9 +171,8 @@ namespace IXTEREN.Dados
         {
             try
             {
-                CriarComando(string.Empty, pCopyTimeout).Dispose();
                 // A row already there (same key) is replaced, so copying a range again does not fail.
-                var bulk = new MySqlBulkCopy(conexao, transacao) { DestinationTableName = pTableName, BulkCopyTimeout = pCopyTimeout, ConflictOption = MySqlBulkLoaderConflictOption.Replace };
+                var bulk = new MySqlBulkCopy(Abrir(), transacao) { DestinationTableName = pTableName, BulkCopyTimeout = pCopyTimeout, ConflictOption = MySqlBulkLoaderConflictOption.Replace };
                 foreach (var mapa in pColumnMappings)
                     bulk.ColumnMappings.Add(new MySqlBulkCopyColumnMapping(pDataReader.GetOrdinal(mapa.Value), mapa.Key));
                 bulk.WriteToServer(pDataReader);
@@ -189,8 +190,7 @@ namespace IXTEREN.Dados
 
         public void BeginTrans()
         {
-            CriarComando(string.Empty, 600).Dispose();
-            transacao = conexao.BeginTransaction();
+            transacao = Abrir().BeginTransaction();
         }
 
         public void Commit()
