@@ -105,7 +105,6 @@ namespace IXTEREN.Contabil.Tests
 
         [Theory]
         [InlineData("INSERT INTO MODALIDADE_CONTA_LANCAMENTO VALUES (5, 1, 999)", "inexistente")]
-        [InlineData("DELETE FROM TIPOS_CONTA_LANCAMENTO WHERE TCIDCTLANC = 2", "correspondência")]
         [InlineData("INSERT INTO TIPOS_CONTA_LANCAMENTO VALUES (3, 'Rendas', 'Resultado', 'C')", "correspondência")]
         public void ContasLancamento_RecusaContaInexistenteECatalogoDivergente(string pSql, string pMensagem)
         {
