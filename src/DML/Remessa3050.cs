@@ -20,11 +20,12 @@ namespace IXTEREN.Contabil.DML
             public CrdLivreDiario CrdLivre { get; set; }
 
             /// <summary>
-            /// XmlType with its own namespace is needed because Diario.PesFisica and
-            /// Mensal.PesFisica share the simple name PesFisica; without distinct type names
-            /// XmlSerializer fails when it builds a serializer that reaches both classes.
+            /// XmlType is needed because Diario.PesFisica and Mensal.PesFisica share the simple
+            /// name PesFisica; without distinct type names XmlSerializer fails when it builds a
+            /// serializer that reaches both classes. The same holds for every Diario class below
+            /// that shares its name with a Mensal one.
             /// </summary>
-            [XmlType("PesFisicaDiario", Namespace = "urn:example:bpocontabil:dml:remessa3050:diario:pesFisica")]
+            [XmlType("PesFisicaDiario")]
             [XmlRoot(ElementName = "pesFisica")]
             public class PesFisica
             {
@@ -32,11 +33,7 @@ namespace IXTEREN.Contabil.DML
                 public Pre Pre { get; set; }
             }
 
-            /// <summary>
-            /// Diario.Pre and Mensal.Pre share a simple name but carry no XmlType; the serializer
-            /// has to resolve them by nesting, so adding a serializer that covers both may need a
-            /// distinct XmlType here as well.
-            /// </summary>
+            [XmlType("PreDiario")]
             [XmlRoot(ElementName = "pre")]
             public class Pre
             {
@@ -65,6 +62,7 @@ namespace IXTEREN.Contabil.DML
                 public CarCrdParcelado CarCrdParcelado { get; set; }
             }
 
+            [XmlType("CrdPesNaoConsignadoDiario")]
             [XmlRoot(ElementName = "crdPesNaoConsignado")]
             public class CrdPesNaoConsignado : ICrdDiarioPessPreComum
             {
@@ -107,6 +105,7 @@ namespace IXTEREN.Contabil.DML
                 public int SldAdquirido { get; set; }
             }
 
+            [XmlType("CrdPesConApoINSSDiario")]
             [XmlRoot(ElementName = "crdPesConApoINSS")]
             public class CrdPesConApoINSS : ICrdDiarioPessPreComum
             {
@@ -139,6 +138,7 @@ namespace IXTEREN.Contabil.DML
             /// The only daily product with an adjusted interest rate; it has no average term
             /// attribute, unlike the classes that implement ICrdDiarioPessPreComum.
             /// </summary>
+            [XmlType("ChqEspecialDiario")]
             [XmlRoot(ElementName = "chqEspecial")]
             public class ChqEspecial
             {
@@ -167,6 +167,7 @@ namespace IXTEREN.Contabil.DML
                 public double SldAdquirido { get; set; }
             }
 
+            [XmlType("CrdPesConTraSetPublicoDiario")]
             [XmlRoot(ElementName = "crdPesConTraSetPublico")]
             public class CrdPesConTraSetPublico : ICrdDiarioPessPreComum
             {
@@ -200,6 +201,7 @@ namespace IXTEREN.Contabil.DML
             /// Same attributes as ChqEspecial minus the adjusted rate, all as double; it implements
             /// the card interface rather than the common one.
             /// </summary>
+            [XmlType("CarCrdRotativoDiario")]
             [XmlRoot(ElementName = "carCrdRotativo")]
             public class CarCrdRotativo : ICrdDiarioPessPreCartao
             {
@@ -230,6 +232,7 @@ namespace IXTEREN.Contabil.DML
             /// CarCrdRotativoAtraso has the same shape, so a change here usually needs the same
             /// change there.
             /// </summary>
+            [XmlType("CarCrdRotativoNormalDiario")]
             [XmlRoot(ElementName = "carCrdRotativoNormal")]
             public class CarCrdRotativoNormal : ICrdDiarioPessPreCartaoRotativo
             {
@@ -267,6 +270,7 @@ namespace IXTEREN.Contabil.DML
                 public double SldAdquirido { get; set; }
             }
 
+            [XmlType("CarCrdRotativoAtrasoDiario")]
             [XmlRoot(ElementName = "carCrdRotativoAtraso")]
             public class CarCrdRotativoAtraso : ICrdDiarioPessPreCartaoRotativo
             {
@@ -333,9 +337,9 @@ namespace IXTEREN.Contabil.DML
 
         /// <summary>
         /// CrdLivreDiario and CrdLivreMensal both map to element "crdLivre", so each carries a
-        /// distinct XmlType name and namespace to keep the two types apart in one serializer.
+        /// distinct XmlType name to keep the two types apart in one serializer.
         /// </summary>
-        [XmlType("CrdLivreDiario", Namespace = "urn:example:bpocontabil:dml:remessa3050:diario:crdLivre")]
+        [XmlType("CrdLivreDiario")]
         [XmlRoot(ElementName = "crdLivre")]
         public class CrdLivreDiario
         {
@@ -348,7 +352,7 @@ namespace IXTEREN.Contabil.DML
             public Diario.PesFisica PesFisica { get; set; }
         }
 
-        [XmlType("CrdLivreMensal", Namespace = "urn:example:bpocontabil:dml:remessa3050:mensal:crdLivre")]
+        [XmlType("CrdLivreMensal")]
         [XmlRoot(ElementName = "crdLivre")]
         public class CrdLivreMensal
         {
@@ -362,7 +366,7 @@ namespace IXTEREN.Contabil.DML
             [XmlElement(ElementName = "crdLivre")]
             public CrdLivreMensal CrdLivre { get; set; }
 
-            [XmlType("PesFisicaMensal", Namespace = "urn:example:bpocontabil:dml:remessa3050:mensal:pesFisica")]
+            [XmlType("PesFisicaMensal")]
             [XmlRoot(ElementName = "pesFisica")]
             public class PesFisica
             {

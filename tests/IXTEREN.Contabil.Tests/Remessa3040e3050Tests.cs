@@ -126,6 +126,7 @@ namespace IXTEREN.Contabil.Tests
             var xml = new StringWriter();
             new XmlSerializer(typeof(Remessa3050.DocTXB)).Serialize(xml, doc);
             Assert.Contains("sldCarAtiva=\"2\"", xml.ToString());
+            Assert.DoesNotContain("xmlns=", xml.ToString());
         }
 
         [Fact]
