@@ -213,11 +213,8 @@ namespace IXTEREN.Contabil.DML.CadastroPositivo
             [System.Xml.Serialization.XmlAttribute(AttributeName = "VlPclAnt")]
             public Double Valor { get; set; }
             
-           /// <summary>
-           /// This property has no XmlAttribute, so XmlSerializer writes it as a child element
-           /// named after the property rather than as an attribute.
-           /// </summary>
-           public String ComandoParcelaAnterior { get; set; }
+            [System.Xml.Serialization.XmlAttribute(AttributeName = "CmdoPclAnt")]
+            public String ComandoParcelaAnterior { get; set; }
 
             [System.Xml.Serialization.XmlElement(ElementName = "PgtoPclAnt")]
             public PgtoPclAnt PagamentoParcelaAnterior { get; set; }
