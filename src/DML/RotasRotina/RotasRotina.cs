@@ -24,7 +24,7 @@ namespace IXTEREN.Contabil.DML.RotasRotina
         RemessaCadastroPositivo,
 
         // RELATORIOS
-        [RotaRotina("BPOCONT_CTPARAM", "~/Pages/Relatorios/ICRLPosicaoContabil", new string[] { })]
+        [RotaRotina("BPOCONT_CTRLPOSCONT", "~/Pages/Relatorios/ICRLPosicaoContabil", new string[] { })]
         RelatorioPosicaoContabil,
 
         // PARÂMETROS
