@@ -7,7 +7,7 @@ namespace IXTEREN.Contabil.DML.CadastroPositivo
     /// Wrapper for the customer-data submission. Only the nested EnvoDadCli carries XML root
     /// mapping, so that class is the one to serialize.
     /// </summary>
-    public class ACPO107
+    public partial class ACPO107
     {
         public EnvoDadCli EnvioDadoCliente { get; set; }
 
@@ -51,7 +51,7 @@ namespace IXTEREN.Contabil.DML.CadastroPositivo
             /// wrapping element, because XmlElement is used on a list.
             /// </summary>
             [System.Xml.Serialization.XmlElement(ElementName = "Cli")]
-            public List<Cli> Clientes { get; set; }
+            public List<DadCli> Clientes { get; set; }
         }
 
         /// <summary>
@@ -70,7 +70,7 @@ namespace IXTEREN.Contabil.DML.CadastroPositivo
         }
 
         [System.Xml.Serialization.XmlRoot(ElementName = "Cli")]
-        public class Cli
+        public class DadCli
         {
             /// <summary>
             /// A Boolean attribute is written as "true" or "false", not as a numeric code.

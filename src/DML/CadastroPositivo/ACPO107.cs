@@ -3,7 +3,7 @@ using System.Xml.Serialization;
 
 namespace IXTEREN.Contabil.DML.CadastroPositivo
 {
-    public class ACPO107
+    public partial class ACPO107
     {
         /// <summary>
         /// Holds the client registration message. A client's addresses, phones and e-mails nest as
