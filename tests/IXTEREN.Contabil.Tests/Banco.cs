@@ -86,6 +86,8 @@ namespace IXTEREN.Contabil.Tests
         /// </summary>
         protected static void Executar(string pSql, params object[] pValores) => Consultar(pSql, pValores);
 
+        protected static long Contar(string pSql, params object[] pValores) => Convert.ToInt64(Consultar(pSql, pValores));
+
         protected static object Consultar(string pSql, params object[] pValores)
         {
             using var conexao = new MySqlConnection(FactoryDados.StringConexao("BPOCONTABIL"));

@@ -8,8 +8,6 @@ namespace IXTEREN.Contabil.Tests
         private static readonly DateTime Dia29 = new DateTime(2026, 3, 29), Dia30 = new DateTime(2026, 3, 30), Dia31 = new DateTime(2026, 3, 31);
         private readonly BoFechamento bo = new BoFechamento();
 
-        private static long Contar(string pSql, params object[] pValores) => Convert.ToInt64(Consultar(pSql, pValores));
-
         private static DML.ParametrosFechamentoContabil Datas() => new BoParametros().Consultar().ParametrosFechamentoContabil;
 
         /// <summary>

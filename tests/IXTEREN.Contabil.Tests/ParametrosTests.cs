@@ -23,7 +23,7 @@ namespace IXTEREN.Contabil.Tests
 
             Assert.True(bo.AtualizarParametros(NovosParametros("98.765.432/0001-10", false)));
             lidos = bo.Consultar();
-            Assert.Equal(1L, Convert.ToInt64(Consultar("SELECT COUNT(*) FROM PARAMETROS_CONTABIL")));
+            Assert.Equal(1L, Contar("SELECT COUNT(*) FROM PARAMETROS_CONTABIL"));
             Assert.Equal("98.765.432/0001-10", lidos.ParametrosGerais.Cnpj);
             Assert.False(lidos.ParametrosGerais.ImpedeConsolidacao3040);
 

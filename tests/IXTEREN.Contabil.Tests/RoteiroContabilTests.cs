@@ -36,7 +36,7 @@ namespace IXTEREN.Contabil.Tests
                 "22|21|22|150.00|2026-03-10|B1",
                 "22|21|22|12.34|2026-03-10|B1"
             }, Razao());
-            Assert.Equal(0L, Convert.ToInt64(Consultar("SELECT COUNT(*) FROM LANCAMENTO_A_PROCESSAR WHERE LPSTATUS <> 'C'")));
+            Assert.Equal(0L, Contar("SELECT COUNT(*) FROM LANCAMENTO_A_PROCESSAR WHERE LPSTATUS <> 'C'"));
         }
 
         [Fact]
@@ -50,7 +50,7 @@ namespace IXTEREN.Contabil.Tests
             Assert.ThrowsAny<Exception>(() => new BoRoteiroContabil().ExecutarRoteiroContabil(Dia));
 
             Assert.Empty(Razao());
-            Assert.Equal(0L, Convert.ToInt64(Consultar("SELECT COUNT(*) FROM LANCAMENTO_A_PROCESSAR")));
+            Assert.Equal(0L, Contar("SELECT COUNT(*) FROM LANCAMENTO_A_PROCESSAR"));
         }
     }
 }
