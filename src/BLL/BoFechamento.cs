@@ -51,7 +51,7 @@ namespace IXTEREN.Contabil.BLL
             // With no earlier closing, it acts as if yesterday was closed, so only one day runs.
             DateTime dataUltimoFechamento = parametros.ParametrosFechamentoContabil.DataFechamento == DateTime.MinValue ? pDataReferencia.AddDays(-1) : parametros.ParametrosFechamentoContabil.DataFechamento;
 
-            int nroProceso = 1;
+            int nroProcesso = 1;
             // Example: last closing on the 10th and reference date the 13th gives 3, so the loop
             // visits days 10 to 13 and skips the 10th.
             int nroDiasRetroativos = pDataReferencia.Subtract(dataUltimoFechamento).Days;
@@ -85,15 +85,15 @@ namespace IXTEREN.Contabil.BLL
                 // end, then finish; loads fall between start and finish.
                 dspFechamento.IniciarFechamentoContabil(data);
 
-                dspFechamento.EfetuarCargaExtratoContabil(data, nroProceso);
+                dspFechamento.EfetuarCargaExtratoContabil(data, nroProcesso);
 
                 boRegulatorios.EfetuarCargaCadastroPositivo(data);
 
-                boRegulatorios.EfetuarCarga3050(data, nroProceso);
+                boRegulatorios.EfetuarCarga3050(data, nroProcesso);
 
                 if (data.IsLastDayOfTheMonth())
                 {
-                    boRegulatorios.EfetuarCarga3040(data, nroProceso);
+                    boRegulatorios.EfetuarCarga3040(data, nroProcesso);
                 }
 
                 dspFechamento.FinalizarFechamentoContabil(data);

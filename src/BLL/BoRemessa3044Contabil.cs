@@ -118,16 +118,16 @@ namespace IXTEREN.Contabil.BLL
                                 operacaoAtual.SaldoDevedor = Convert.ToDecimal(ir["INSALDOOPER"]);
                                 operacaoAtual.DataSaldoDevedor = Convert.ToDateTime(ir["INDTSALDO"]);
                                 operacaoAtual.Atraso = Convert.ToString(ir["INATRASO"]);
-                                string nnNro50 = Convert.ToString(ir["INCLS3050"]);
+                                string class3050 = Convert.ToString(ir["INCLS3050"]);
                                 // Every operation needs a 3050 classification; one missing value
                                 // aborts the whole file with the operation number in the message.
-                                if (string.IsNullOrWhiteSpace(nnNro50))
+                                if (string.IsNullOrWhiteSpace(class3050))
                                 {
-                                    string nnNroOper = Convert.ToString(ir["INNROPER"]);
-                                    throw new Exception("Operação " + nnNroOper + " não recebeu uma classificação 3050.");
+                                    string nroOperacao = Convert.ToString(ir["INNROPER"]);
+                                    throw new Exception("Operação " + nroOperacao + " não recebeu uma classificação 3050.");
                                 }
 
-                                operacaoAtual.Class3050 = nnNro50;
+                                operacaoAtual.Class3050 = class3050;
                             }
 
                             // Esses tipos de evento abaixo ficam, na prática, amarrados a operacao, nunca monopolizam uma linha propria

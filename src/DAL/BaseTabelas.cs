@@ -84,7 +84,7 @@ namespace IXTEREN.Contabil.DAL
         /// <summary>
         /// Construtor (RESERVADO)
         /// </summary>
-        public BaseTabelas(IDALDados pDados, String uDL, String pCodInstalacao)
+        public BaseTabelas(IDALDados pDados, String pNomeUDL, String pCodInstalacao)
         {
 
             // With no connection given, both the name and the installation code pick the new
@@ -99,7 +99,7 @@ namespace IXTEREN.Contabil.DAL
             else
             {
 
-                dados = FactoryDados.CreateDALDados(uDL, pCodInstalacao);
+                dados = FactoryDados.CreateDALDados(pNomeUDL, pCodInstalacao);
             }
 
         }

@@ -10,7 +10,7 @@ namespace IXTEREN.Contabil.DAL
     /// </summary>
     internal class DispatcherFechamento : DispatcherBaseJD
     {
-        #region DISPATCHERC
+        #region DISPATCHERS
 
         /// <summary>
         /// The opening, the bank statement load and the Autbank load each have their own procedure.

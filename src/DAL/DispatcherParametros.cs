@@ -78,8 +78,8 @@ namespace IXTEREN.Contabil.DAL
         {
             // Uses the same field list as the insert, so both procedures must accept the same
             // parameters in the same order.
-            object[] arCamposProcIncluir = PreencherParametrosProcInclusaoAlteracao(parametros);
-            return AcessoTabelasJD.ExecutarRequisicao(PROC_CONTABIL_ALTERAR_PARAMETROS, ref arCamposProcIncluir, 600) == 0;
+            object[] arCamposProcAlterar = PreencherParametrosProcInclusaoAlteracao(parametros);
+            return AcessoTabelasJD.ExecutarRequisicao(PROC_CONTABIL_ALTERAR_PARAMETROS, ref arCamposProcAlterar, 600) == 0;
         }
 
         /// <summary>
