@@ -21,24 +21,23 @@ namespace IXTEREN.Contabil.BLL
             DispatcherTransacionalJD dispatcherJD = new DispatcherTransacionalJD();
             BoConfiguracaoContabilModalidade boConfiguracao = new BoConfiguracaoContabilModalidade();
             ConfiguracaoContabilPorModalidade configContabil = boConfiguracao.ObterConfiguracoes();
-            BoEventoContabilBackoffice boEventoContabil = new BoEventoContabilBackoffice();
-            DispatcherLancamento dltLancamentos = new DispatcherLancamento();
+            DispatcherLancamento dspLancamentos = new DispatcherLancamento();
 
             // The transaction is opened before the entry dispatcher joins it, so every entry
             // booked below falls under this one commit or rollback.
             dispatcherJD.BeginTrans();
-            dispatcherJD.AddDispatcher(dltLancamentos);
+            dispatcherJD.AddDispatcher(dspLancamentos);
             try
 			{
                 BoEventoContabilBackoffice boEventos = new BoEventoContabilBackoffice();
                 
-                ProcessarEntradaOperacoes(dltLancamentos, boEventos,
+                ProcessarEntradaOperacoes(dspLancamentos, boEventos,
                     configContabil, pDataFechamento);
 
-                ProcessarBaixasParcelas(dltLancamentos, boEventos, 
+                ProcessarBaixasParcelas(dspLancamentos, boEventos, 
                     configContabil, pDataFechamento);
 
-                ProcessarApropriacaoResultado(dltLancamentos, boEventos,
+                ProcessarApropriacaoResultado(dspLancamentos, boEventos,
                     configContabil, pDataFechamento);
 
                 BoFechamento boFechamento = new BoFechamento { DSPTransacional = dispatcherJD };

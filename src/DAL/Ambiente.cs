@@ -1,5 +1,3 @@
-using System.Runtime.CompilerServices;
-
 namespace IXTEREN.Contabil.DAL
 {
     internal class Ambiente

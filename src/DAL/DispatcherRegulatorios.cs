@@ -294,7 +294,7 @@ namespace IXTEREN.Contabil.DAL {
                     // field null rather than failing.
                     remessaOperacao.QtdParcelas = Convert.ToInt32(dr["INQTDPARC"].ToString());
                     remessaOperacao.DtaProxParcela = dr["INDTPROXPARC"] == DBNull.Value ? null : Convert.ToDateTime(dr["INDTPROXPARC"]).ToString("yyyy-MM-dd");
-                    remessaOperacao.VlrProxParcela = dr["INVLRPROXPARC"] == DBNull.Value ? null : Convert.ToDouble(dr["INVLRPROXPARC"]).ToString("F2").Replace(',', '.').Replace(',', '.');
+                    remessaOperacao.VlrProxParcela = dr["INVLRPROXPARC"] == DBNull.Value ? null : Convert.ToDouble(dr["INVLRPROXPARC"]).ToString("F2").Replace(',', '.');
 
                     // diasAVencer is a double taken from TotalDays, so the buckets compare
                     // fractional values against these integer bounds.
@@ -485,8 +485,8 @@ namespace IXTEREN.Contabil.DAL {
         /// "2" and "5000.00" gives "5". Zero or negative values return an empty band and are
         /// grouped together under it.
         /// </summary>
-        private string CalcularFaixaValor(string pValor, IFormatProvider fFormatProvider) {
-            var valor = Convert.ToDouble(pValor, fFormatProvider);
+        private string CalcularFaixaValor(string pValor, IFormatProvider pFormatProvider) {
+            var valor = Convert.ToDouble(pValor, pFormatProvider);
             if (valor > 0 && valor < 100) {
                 return "1";
             } else if (valor >= 100 && valor < 500) {
@@ -561,11 +561,11 @@ namespace IXTEREN.Contabil.DAL {
             double lTXMedJuros = Convert.ToDouble(pDR["INTXMEDJUROS"]);
             lLocal.TxMedJuros = lTXMedJuros.ToString("F2").Replace(',', '.');
 
-            double lVlrConcessoes = Convert.ToDouble(pDR["INTXMEDENCFISC"]);
-            lLocal.TxMedEncFiscais = lVlrConcessoes.ToString("F2").Replace(',', '.');
+            double lTxMedEncFiscais = Convert.ToDouble(pDR["INTXMEDENCFISC"]);
+            lLocal.TxMedEncFiscais = lTxMedEncFiscais.ToString("F2").Replace(',', '.');
 
-            double lPrzMedioConc = Convert.ToDouble(pDR["INTXMEDENCOPER"]);
-            lLocal.TxMedEncOperacionais = lPrzMedioConc.ToString("F2").Replace(',', '.');
+            double lTxMedEncOperacionais = Convert.ToDouble(pDR["INTXMEDENCOPER"]);
+            lLocal.TxMedEncOperacionais = lTxMedEncOperacionais.ToString("F2").Replace(',', '.');
             lLocal.VlrConcessoes = Convert.ToDouble(pDR["INVLRCONCESSOES"]);
             lLocal.PrzDecMedConcessoes = Convert.ToDouble(pDR["INPRZDECMEDCONCESSOES"]);
 

@@ -14,7 +14,7 @@ namespace IXTEREN.Contabil.DAL
         {
             // Opens its own connection; AddDispatcher shares it so the other dispatchers' calls
             // fall inside BeginTrans, Commit and Rollback.
-            DALDados = FactoryDados.CreateDALDados("BPOCONTABIL");
+            DALDados = FactoryDados.CreateDALDados(Ambiente.SISTEMA_BPO);
         }
 
         /// <summary>

@@ -1,5 +1,3 @@
-using System.Dynamic;
-
 namespace IXTEREN.Contabil.DML
 {
     /// <summary>

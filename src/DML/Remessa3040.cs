@@ -373,7 +373,7 @@ namespace IXTEREN.Contabil.DML
             {
                 foreach (var item in m_valoresPorFaixa)
                 {
-                    writer.WriteAttributeString($"v{item.Key}", ((double)item.Value).ToString("F2", culture));
+                    writer.WriteAttributeString($"v{item.Key}", item.Value.ToString("F2", culture));
                 }
             }
         }
